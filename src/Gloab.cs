@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Gloab
+{
+    public static int gloal_a = 0;
+}
