@@ -7,7 +7,7 @@ namespace Vuforia;
 public class CameraDevice
 {
     public enum FocusMode { FOCUS_MODE_NORMAL, FOCUS_MODE_CONTINUOUSAUTO }
-    public enum CameraDirection { CAMERA_DEFAULT, CAMERA_BACK, CAMERA_FRONT }
+    public enum CameraDirection { CAMERA_BACK, CAMERA_FRONT }
 
     public static CameraDevice Instance = new CameraDevice();
     public FocusMode focusMode;
