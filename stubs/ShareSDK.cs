@@ -42,7 +42,7 @@ public class ShareSDK : MonoBehaviour
     public EventHandler followFriendHandler;
     int reqID;
 
-    public int ShareContent(PlatformType platform, ShareContent content)
+    public void ShareContent(PlatformType platform, ShareContent content)
     {
         reqID++;
         string path = (string)content.content["imagePath"];
@@ -59,7 +59,6 @@ public class ShareSDK : MonoBehaviour
             error["stack"] = "ShareSDK.ShareContent(" + platform + ")";
             shareHandler(reqID, ResponseState.Fail, platform, error);
         }
-        return reqID;
     }
 }
 
