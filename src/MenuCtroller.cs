@@ -35,9 +35,9 @@ public class MenuCtroller : MonoBehaviour {
 	void Update () {
         if (Input.GetKey(KeyCode.Escape))
         {
-            if (File.Exists(Application.persistentDataPath + screenShotFileNameShare + ".png"))
+            if (File.Exists(Application.persistentDataPath + "/" + screenShotFileNameShare + ".png"))
             {
-                File.Delete(Application.persistentDataPath + screenShotFileNameShare + ".png");
+                File.Delete(Application.persistentDataPath + "/" + screenShotFileNameShare + ".png");
             }
             Application.Quit();
         }
@@ -45,9 +45,9 @@ public class MenuCtroller : MonoBehaviour {
 
     public void TakePicture()
     {
-        if (Application.platform == RuntimePlatform.Android && File.Exists(Application.persistentDataPath + screenShotFileNameShare + ".png"))
+        if (Application.platform == RuntimePlatform.Android && File.Exists(Application.persistentDataPath + "/" + screenShotFileNameShare + ".png"))
         {
-            File.Delete(Application.persistentDataPath + screenShotFileNameShare + ".png");
+            File.Delete(Application.persistentDataPath + "/" + screenShotFileNameShare + ".png");
         }
 
         if (Application.platform == RuntimePlatform.IPhonePlayer && File.Exists(Application.persistentDataPath + "/" + screenShotFileNameShare + ".png"))
@@ -86,7 +86,7 @@ public class MenuCtroller : MonoBehaviour {
             screenShotFileName = DateTime.Now.ToFileTimeUtc().ToString();
             if (Application.platform == RuntimePlatform.Android)
             {
-                path = Application.persistentDataPath + screenShotFileNameShare + ".png";
+                path = Application.persistentDataPath + "/" + screenShotFileNameShare + ".png";
                 File.WriteAllBytes(path, imagebytes);
             }
             if (Application.platform == RuntimePlatform.IPhonePlayer)

@@ -27,7 +27,7 @@ public class SharePicture : MonoBehaviour
     {
         if(Application.platform==RuntimePlatform.Android)
         {
-            image_path = Application.persistentDataPath + imageName + ".png";
+            image_path = Application.persistentDataPath + "/" + imageName + ".png";
         }
         if (Application.platform == RuntimePlatform.IPhonePlayer)
         {

@@ -41,8 +41,7 @@ public class JobTests
 
     static string Picture()
     {
-        string slash = Application.platform == RuntimePlatform.Android ? "" : "/";
-        return Application.persistentDataPath + slash + MenuCtroller.screenShotFileNameShare + ".png";
+        return Path.Combine(Application.persistentDataPath, MenuCtroller.screenShotFileNameShare + ".png");
     }
 
     static void AssertPng(string file)
@@ -241,7 +240,9 @@ public class JobTests
     public void EscapeDeletesThePictureAndQuitButtonQuits()
     {
         Main();
-        Type("click TakePicture", "key Escape");
+        Type("click TakePicture");
+        Assert.True(File.Exists(Picture()));
+        Type("key Escape");
         Assert.False(File.Exists(Picture()));
         Assert.True(Application.quit);
         Main();
