@@ -30,7 +30,7 @@ public static class Program
         Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), platform);
         Directory.CreateDirectory(Application.persistentDataPath);
         CameraDevice.Instance = new CameraDevice();
-        Gloab.gloal_a = 0;
+        Gloab.modelPlaced = 0;
         SceneManager.scenes["MainScene"] = MainScene;
         GameObject tutorial = new GameObject("FirstGame");
         ScrollCroller scroll = tutorial.AddComponent<ScrollCroller>();

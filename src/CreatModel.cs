@@ -32,7 +32,7 @@ public class CreatModel : MonoBehaviour,ITrackableEventHandler
             newStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
         {
             
-            if (Gloab.gloal_a == 0)
+            if (Gloab.modelPlaced == 0)
             {
                 Target.GetComponent<MeshRenderer>().enabled = true;
                 Target.parent = this.transform;
@@ -65,7 +65,7 @@ public class CreatModel : MonoBehaviour,ITrackableEventHandler
                     } 
                 }
             }
-            Gloab.gloal_a = 1;
+            Gloab.modelPlaced = 1;
 
         }
 

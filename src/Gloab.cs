@@ -2,5 +2,5 @@ using UnityEngine;
 
 public class Gloab
 {
-    public static int gloal_a = 0;
+    public static int modelPlaced = 0;
 }

@@ -137,7 +137,7 @@ public class MenuCtroller : MonoBehaviour {
             trans.localPosition = Vector3.zero;
             Destroy(trans.GetChild(0).gameObject);
         }
-        Gloab.gloal_a = 0;
+        Gloab.modelPlaced = 0;
     }
     public void Back2()
     {
