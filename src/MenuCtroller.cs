@@ -12,7 +12,7 @@ public class MenuCtroller : MonoBehaviour {
     public GameObject saveandsharepanel;
     public GameObject ShotImage;
     public GameObject scan;
-    private Texture2D mScreenShotImgae;
+    private Texture2D mScreenShotImage;
     private string path;
     private string screenShotFileName;
     public static string screenShotFileNameShare;
@@ -77,9 +77,9 @@ public class MenuCtroller : MonoBehaviour {
             imagebytes = tex.EncodeToPNG();
             tex.Compress(false);
             tex.Apply();
-            mScreenShotImgae = tex;
-            show_image.GetComponent<Image>().sprite = Sprite.Create(mScreenShotImgae, 
-                new Rect(0, 0, mScreenShotImgae.width, mScreenShotImgae.height), new Vector2(0.5f, 0.5f));
+            mScreenShotImage = tex;
+            show_image.GetComponent<Image>().sprite = Sprite.Create(mScreenShotImage, 
+                new Rect(0, 0, mScreenShotImage.width, mScreenShotImage.height), new Vector2(0.5f, 0.5f));
             show_image.SetActive(true);
             
             save_panel.SetActive(true);

@@ -64,8 +64,8 @@ public class MoveAndScale : MonoBehaviour
     IEnumerator CustomOnMouseDown()
     {
         Vector3 ScreenPoint = Camera.main.WorldToScreenPoint(transform.position);
-        Vector3 WorldPostion = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, ScreenPoint.z));
-        Vector3 distance = transform.position - WorldPostion;//获取模型中心点和鼠标的距离偏移量    
+        Vector3 WorldPosition = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, ScreenPoint.z));
+        Vector3 distance = transform.position - WorldPosition;//获取模型中心点和鼠标的距离偏移量    
         while (Input.GetMouseButton(0))
         {
             //模型移动的屏幕数值坐标  
