@@ -2,7 +2,7 @@ using UnityEngine;
 using Vuforia;
 public class CameraMode : MonoBehaviour {
     public static bool m_bIsFocus;
-    private int i;//纪录次数
+    private int switchCount;//纪录次数
     // Use this for initialization
     void Start()
     {
@@ -21,8 +21,8 @@ public class CameraMode : MonoBehaviour {
     }
     public void foneCamera()
     {
-        i++;
-        if (i == 1)//前置摄像头
+        switchCount++;
+        if (switchCount == 1)//前置摄像头
         {
             CameraDevice.CameraDirection dir = CameraDevice.CameraDirection.CAMERA_FRONT;
             CameraDevice.Instance.Stop();
@@ -38,7 +38,7 @@ public class CameraMode : MonoBehaviour {
                 this.transform.GetChild(1).gameObject.transform.localRotation = Quaternion.Euler(new Vector3(0, 180, 0));
             }
         }
-        if (i == 2)
+        if (switchCount == 2)
         {
             CameraDevice.CameraDirection dir = CameraDevice.CameraDirection.CAMERA_BACK;
             CameraDevice.Instance.Stop();
@@ -53,7 +53,7 @@ public class CameraMode : MonoBehaviour {
             {
                 this.transform.GetChild(1).gameObject.transform.localRotation = new Quaternion(0, 0, 0, 0);
             }
-            i = 0;
+            switchCount = 0;
         }
     }
 }

@@ -21,8 +21,8 @@ public class MenuCtroller : MonoBehaviour {
     Texture2D tex2;
     private byte[] imagebytes;
     private SharePicture sp;
-    bool saved;
-    bool saved2;
+    bool screenshotSaved;
+    bool imageSaved;
 
     // Use this for initialization
     void Start () {
@@ -149,10 +149,10 @@ public class MenuCtroller : MonoBehaviour {
     }
     void ScreenshotSaved()
     {
-        saved = true;
+        screenshotSaved = true;
     }
     void ImageSaved()
     {
-        saved2 = true;
+        imageSaved = true;
     }
 }
