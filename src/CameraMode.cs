@@ -31,11 +31,11 @@ public class CameraMode : MonoBehaviour {
             CameraDevice.Instance.Start();
             if(Application.platform == RuntimePlatform.Android&&this.transform.childCount>=2)
             {
-                this.transform.GetChild(1).gameObject.transform.localRotation = Quaternion.Euler(new Vector3(0, 180, 180));
+                this.transform.GetChild(1).localRotation = Quaternion.Euler(new Vector3(0, 180, 180));
             }
             if(Application.platform == RuntimePlatform.IPhonePlayer && this.transform.childCount >= 2)
             {
-                this.transform.GetChild(1).gameObject.transform.localRotation = Quaternion.Euler(new Vector3(0, 180, 0));
+                this.transform.GetChild(1).localRotation = Quaternion.Euler(new Vector3(0, 180, 0));
             }
         }
         if (switchCount == 2)
@@ -47,11 +47,11 @@ public class CameraMode : MonoBehaviour {
             CameraDevice.Instance.Start();
             if (Application.platform == RuntimePlatform.Android && this.transform.childCount >= 2)
             {
-                this.transform.GetChild(1).gameObject.transform.localRotation = new Quaternion(0, 0, 0, 0);
+                this.transform.GetChild(1).localRotation = new Quaternion(0, 0, 0, 0);
             }
             if (Application.platform == RuntimePlatform.IPhonePlayer && this.transform.childCount >= 2)
             {
-                this.transform.GetChild(1).gameObject.transform.localRotation = new Quaternion(0, 0, 0, 0);
+                this.transform.GetChild(1).localRotation = new Quaternion(0, 0, 0, 0);
             }
             switchCount = 0;
         }

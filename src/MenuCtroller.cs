@@ -132,8 +132,8 @@ public class MenuCtroller : MonoBehaviour {
         if (Camera.main.transform.childCount >= 2)
         {
             scan.SetActive(true);
-            Transform trans = Camera.main.transform.GetChild(1).transform;
-            trans.parent = GameObject.Find(trans.name.ToString() + "s").transform;
+            Transform trans = Camera.main.transform.GetChild(1);
+            trans.parent = GameObject.Find(trans.name + "s").transform;
             trans.localPosition = Vector3.zero;
             Destroy(trans.GetChild(0).gameObject);
         }
